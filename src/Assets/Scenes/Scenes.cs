@@ -10,6 +10,7 @@ public static partial class Scenes
     {
         ("Splashscreen", Splashscreen),
         ("Initial", Initial),
+        ("main", Main),
         ("Ending", Ending),
     };
 
