@@ -33,8 +33,6 @@ public class GameTests
 
     static Person NewPerson() => new GameObject("Person").AddComponent<Person>();
 
-    static Vector3 At(float x, float y) => new Vector3(x, y, 0);
-
     [Fact]
     public void The_splash_opens_the_menu_after_its_time()
     {
@@ -102,7 +100,7 @@ public class GameTests
     }
 
     [Fact]
-    public void A_customer_gets_a_random_line_that_is_not_full_or_none()
+    public void A_customer_gets_a_line_that_is_not_full_or_none()
     {
         var lines = Main();
         Player.Run("wait 0.1");
@@ -192,7 +190,7 @@ public class GameTests
         lines[0].maxLineSize = 0;
         Player.Run("wait 6");
         var customer = Find<Person>("Customer(Clone)");
-        Player.Drag(customer.transform.position, At(x, y));
+        Player.Drag(customer.transform.position, new Vector3(x, y, 0));
         Player.Run("wait 1");
         Assert.True(customer.isLeaving);
         Player.Run("wait 5");
