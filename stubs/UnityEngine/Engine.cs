@@ -21,9 +21,8 @@ namespace UnityEngine
         // The host: sets the scenes of the build, first one first, and starts anew with no objects.
         public static void Register(params (string name, Action setup)[] buildSettings)
         {
-            objects.Clear();
+            objects.ToList().ForEach(Kill);
             destroying.Clear();
-            coroutines.Clear();
             time = fixedTime = 0;
             scenes = buildSettings;
             SceneManager.LoadScene(scenes[0].name);
