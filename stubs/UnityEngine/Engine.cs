@@ -21,7 +21,7 @@ namespace UnityEngine
         // The host: sets the scenes of the build, first one first, and starts anew with no objects.
         public static void Register(params (string name, Action setup)[] buildSettings)
         {
-            objects.ToList().ForEach(Kill);
+            Kill(objects.ToList());
             destroying.Clear();
             time = fixedTime = 0;
             scenes = buildSettings;
@@ -51,12 +51,11 @@ namespace UnityEngine
                 if (coroutine.resumeAt <= time && coroutines.Remove(coroutine))
                     Resume(coroutine.owner, coroutine.routine);
 
-            foreach (var gameObject in destroying.SelectMany(g => g.Hierarchy()).ToList())
-                Kill(gameObject);
+            Kill(destroying.SelectMany(g => g.Hierarchy()).ToList());
             destroying.Clear();
             if (loading != null)
             {
-                objects.Where(g => !g.root.kept).ToList().ForEach(Kill);
+                Kill(objects.Where(g => !g.root.kept).ToList());
                 active = new Scene { name = loading };
                 loading = null;
                 scenes.First(scene => scene.name == active.name).setup();
@@ -77,11 +76,14 @@ namespace UnityEngine
                 coroutines.Add((owner, routine, time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
         }
 
-        static void Kill(GameObject gameObject)
+        static void Kill(List<GameObject> gameObjects)
         {
-            gameObject.destroyed = true;
-            gameObject.components.ForEach(component => component.destroyed = true);
-            objects.Remove(gameObject);
+            foreach (var gameObject in gameObjects)
+            {
+                gameObject.destroyed = true;
+                gameObject.components.ForEach(component => component.destroyed = true);
+            }
+            objects.RemoveAll(g => g.destroyed);
             coroutines.RemoveAll(coroutine => coroutine.owner.destroyed);
         }
     }
