@@ -100,6 +100,15 @@ public class GameTests
     }
 
     [Fact]
+    public void Customers_come_no_faster_than_the_minimum_spawn_period()
+    {
+        Main();
+        Find<ShopManager>("Manager").SpawnPeriodDecrement = 1;
+        Player.Run("wait 2");
+        Assert.Equal(5, Object.FindObjectsOfType<Person>().Length);
+    }
+
+    [Fact]
     public void A_customer_gets_a_line_that_is_not_full_or_none()
     {
         var lines = Main();

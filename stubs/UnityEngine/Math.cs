@@ -3,6 +3,11 @@ using System;
 
 namespace UnityEngine
 {
+    public static class Mathf
+    {
+        public static float Max(float a, float b) => Math.Max(a, b);
+    }
+
     public struct Vector2
     {
         public float x, y;

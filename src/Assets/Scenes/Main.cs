@@ -21,6 +21,7 @@ public static partial class Scenes
         shopManager.PreviousWaypointsObj = new[] { AddPlace("Waypoint 1", -7, 0), AddPlace("Waypoint 2", -4, 2), AddPlace("Waypoint 3", -1, 0) };
         shopManager.SpawnPeriod = 4;
         shopManager.SpawnPeriodDecrement = 0.0004f;
+        shopManager.SpawnPeriodMinimum = 0.25f;
         shopManager.CustomerPrefab = CustomerPrefab();
         shopManager.productHandler = shopManager.gameObject.AddComponent<ProductHandler>();
         shopManager.productHandler.possibleProducts = new[]

@@ -12,6 +12,7 @@ public class ShopManager : MonoBehaviour
 
     public float SpawnPeriod;
     public float SpawnPeriodDecrement; 
+    public float SpawnPeriodMinimum;
     public GameObject CustomerPrefab;
 
     public GameObject[] Lines;
@@ -48,7 +49,7 @@ public class ShopManager : MonoBehaviour
 
     public void FixedUpdate()
     {
-        SpawnPeriod -= SpawnPeriodDecrement; 
+        SpawnPeriod = Mathf.Max(SpawnPeriod - SpawnPeriodDecrement, SpawnPeriodMinimum); 
     }
 
     public GameObject[] GetPreviousWaypointsObj() {
