@@ -7,7 +7,7 @@ namespace UnityEngine
     // One screen unit is one world unit, offset by the camera's position.
     public class Camera : Behaviour
     {
-        public static Camera main => Engine.Live<Camera>().FirstOrDefault();
+        public static Camera main => Engine.Live<Camera>().FirstOrDefault(camera => camera.gameObject.tag == "MainCamera");
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => position + transform.position;
     }

@@ -48,6 +48,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         public int layer;
+        public string tag = "Untagged";
         internal List<Component> components = new List<Component>();
         internal bool template, kept;
 

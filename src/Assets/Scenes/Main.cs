@@ -7,7 +7,7 @@ public static partial class Scenes
 
     static void Main()
     {
-        new GameObject("Main Camera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+        new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
 
         var gameManager = new GameObject("GameManager").AddComponent<GameManager>();
         gameManager.music = Clip("Game music");
