@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: vectors and rotations, in the plain form that the game's scripts use.
+// Stand-in for the Unity engine: Mathf, vectors and rotations, in the plain form that the game's scripts use.
 using System;
 
 namespace UnityEngine
