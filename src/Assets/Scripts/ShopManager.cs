@@ -95,7 +95,7 @@ public class ShopManager : MonoBehaviour
         while (true)
         {
 
-            GameObject NewCustomer = Instantiate(CustomerPrefab, ShopEnteringPosition, ShopEnteringRotation);
+            Instantiate(CustomerPrefab, ShopEnteringPosition, ShopEnteringRotation);
             yield return new WaitForSeconds(SpawnPeriod);
         }
     }
