@@ -229,7 +229,7 @@ public class Person : MonoBehaviour
         SoundManager.instance.PlaySingle(angryClip, 1.3f);
         isLeaving = true; 
         IsMoving = true; 
-        CurrentWaypoint = 3; 
+        CurrentWaypoint = NumWaypoints; 
         MoveBack();
     }
 }
